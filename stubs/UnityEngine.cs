@@ -213,10 +213,8 @@ namespace UnityEngine
 
 		public static void Collide (GameObject a, GameObject b)
 		{
-			foreach (MonoBehaviour script in a.scripts.ToList ())
-				Call (script, "OnCollisionEnter", new Collision { gameObject = b });
-			foreach (MonoBehaviour script in b.scripts.ToList ())
-				Call (script, "OnCollisionEnter", new Collision { gameObject = a });
+			a.SendMessage ("OnCollisionEnter", new Collision { gameObject = b });
+			b.SendMessage ("OnCollisionEnter", new Collision { gameObject = a });
 		}
 
 		public static void Load (string name)

@@ -140,7 +140,7 @@ public class GameTests
 	public void TrafficStandsWhilePausedAndScoresWhenPassed ()
 	{
 		Example.Load ("Level1.1");
-		Transform car = Scene.objects.First (o => o.scripts.OfType<AITrafic> ().Any ()).transform;
+		Transform car = Script<AITrafic> ().transform;
 		Time.timeScale = 0;
 		float z = car.position.z;
 		Scene.Frame ();
@@ -156,7 +156,7 @@ public class GameTests
 	public void SpecialTrafficDrivesWhilePausedAndHaltsFiveSecondsWhenHit ()
 	{
 		Example.Load ("Level1.1");
-		Transform car = Scene.objects.First (o => o.scripts.OfType<AITtraficSpecial> ().Any ()).transform;
+		Transform car = Script<AITtraficSpecial> ().transform;
 		Time.timeScale = 0;
 		float z = car.position.z;
 		Scene.Frame ();
