@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -150,6 +152,11 @@ public class GameTests
 		Assert.True (car.position.z > z);
 		Example.Command ("ride 30");
 		Assert.True (PlayerPrefs.GetInt ("Score", 0) > 0);
+		// One point a frame while the bike stays in the window behind the car.
+		int score = PlayerPrefs.GetInt ("Score", 0);
+		Example.bike.transform.position.z = car.position.z + 0.9f;
+		Example.Command ("5");
+		Assert.Equal (score + 5, PlayerPrefs.GetInt ("Score", 0));
 	}
 
 	[Fact]
@@ -170,6 +177,11 @@ public class GameTests
 		Assert.Equal (z, car.position.z);
 		Example.Command ("20");
 		Assert.True (car.position.z > z);
+		// One point a frame while the bike stays in the window behind it.
+		int score = PlayerPrefs.GetInt ("Score", 0);
+		Example.bike.transform.position.z = car.position.z + 1;
+		Example.Command ("5");
+		Assert.Equal (score + 5, PlayerPrefs.GetInt ("Score", 0));
 	}
 
 	[Fact]
@@ -234,11 +246,23 @@ public class GameTests
 		Assert.Equal (1, Time.timeScale);
 		Example.Command ("OnClickHome");
 		Assert.Equal ("Main Menu", Application.loadedLevelName);
+		// With PlayLevel unset, the next level follows this scene's.
 		Example.Load ("Level1.2");
-		PlayerPrefs.SetString ("PlayLevel", "1.2");
 		Example.Command ("OnNextClick");
 		Assert.Equal ("Level1.3", Application.loadedLevelName);
 		Assert.Equal ("1.3", PlayerPrefs.GetString ("PlayLevel"));
+		// A comma decimal locale reads "1.3" the same; a world's last level leads to the next world.
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			Example.Command ("OnNextClick");
+			Assert.Equal ("Level1.4", Application.loadedLevelName);
+			PlayerPrefs.SetString ("PlayLevel", "1.9");
+			Example.Command ("OnNextClick");
+			Assert.Equal ("2.1", PlayerPrefs.GetString ("PlayLevel"));
+		} finally {
+			Thread.CurrentThread.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

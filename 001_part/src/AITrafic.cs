@@ -31,9 +31,9 @@ public class AITrafic : MonoBehaviour
                         if (bike.transform.position.z <= transform.position.z + 1)
                         {
                             score = score + 1;
-                                                        // The running total is added to the stored Score on
-                                                        // every scoring frame.
-                                                        PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + score);
+                                                        // One point is added to the stored Score on every
+                                                        // scoring frame.
+                                                        PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                             PlayerPrefs.Save();
 
                         }

@@ -29,7 +29,7 @@ public class AITtraficSpecial : MonoBehaviour
                         if (bike.transform.position.z <= transform.position.z + 2)
                         {
                             score = score + 1;
-                            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + score);
+                            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                             PlayerPrefs.Save();
                         }
                     print(RuntimeServices.op_Addition("Special : ", (object)score));

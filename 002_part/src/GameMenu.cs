@@ -119,15 +119,16 @@ public class GameMenu : MonoBehaviour
     public void OnNextClick()
     {
         Time.timeScale = 1;
-        string lvl = PlayerPrefs.GetString("PlayLevel");
-        // PlayLevel holds a decimal string such as "1.2"; adding 0.1 gives 1.3, which loads
-        // "Level1.3".
-        float i1 = float.Parse(lvl);
-        float i2 = i1 + 0.1f;
-        string StrGo = string.Empty + i2;
+        string lvl = PlayerPrefs.GetString("PlayLevel", currentLevel.Replace("Level", ""));
+        // PlayLevel holds "W.L" such as "1.2" (else this scene's own); the next is 1.3, which loads
+        // "Level1.3", and after a world's last level comes the next world's first.
+        string[] wl = lvl.Split('.');
+        int world = int.Parse(wl[0]), level = int.Parse(wl[1]) + 1;
+        if (level > LockLevel.levels) { world++; level = 1; }
+        string StrGo = world + "." + level;
         PlayerPrefs.SetString("PlayLevel", StrGo);
         print(PlayerPrefs.GetString("PlayLevel"));
-        Application.LoadLevel("Level" + i2);
+        Application.LoadLevel("Level" + StrGo);
     }
     public void bestscore()
     {
