@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class AITrafic : MonoBehaviour
@@ -37,7 +36,7 @@ public class AITrafic : MonoBehaviour
                             PlayerPrefs.Save();
 
                         }
-                    print(RuntimeServices.op_Addition(string.Empty, (object)score));
+                    print(string.Empty + score);
                 }
 
     }

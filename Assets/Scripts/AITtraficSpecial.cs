@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class AITtraficSpecial : MonoBehaviour
@@ -32,7 +31,7 @@ public class AITtraficSpecial : MonoBehaviour
                             PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                             PlayerPrefs.Save();
                         }
-                    print(RuntimeServices.op_Addition("Special : ", (object)score));
+                    print("Special : " + score);
                 }
     }
   /// <summary>
