@@ -13,10 +13,8 @@ public class TrackScript : MonoBehaviour
 	{
 		// When the bike is more than 176.7549 past this section, it jumps 2550 ahead.
 		if (transform.position.z + 176.7549f < bike.position.z) {
-			float z = transform.position.z;
-			z = z + 2550;
 			Vector3 p = transform.position;
-			p.z = z;
+			p.z = p.z + 2550;
 			transform.position = p;
 		}
 	}
