@@ -30,9 +30,8 @@ public class AITrafic : MonoBehaviour
                         if (bike.transform.position.z <= transform.position.z + 1)
                         {
                             score = score + 1;
-                                                        // One point is added to the stored Score on every
-                                                        // scoring frame.
-                                                        PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
+                            // One point is added to the stored Score on every scoring frame.
+                            PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score", 0) + 1);
                             PlayerPrefs.Save();
 
                         }
